@@ -70,9 +70,8 @@ public class CharacterSelect : MonoBehaviour {
 
         if (GameManager.getPtr().getModeGame())
         {
-            // Exclusive upper bound: with 3 unlocked skins this yields 0 or 1, and with 1 it
-            // yields 0.
-            p1HoverIndex = UnityEngine.Random.Range(0, GameManager.getPtr().getUnlocksSkins() - 1);
+            // Exclusive upper bound: with 3 unlocked skins this yields 0, 1 or 2.
+            p1HoverIndex = UnityEngine.Random.Range(0, GameManager.getPtr().getUnlocksSkins());
         }
         else
         {

@@ -29,8 +29,8 @@ public class StageSelect : MonoBehaviour {
 		}
 		
 		if(GameManager.getPtr().getModeGame()) {
-			// Exclusive upper bound: with 4 unlocked rings this yields 0..2.
-			pHoverIndex = UnityEngine.Random.Range(0, GameManager.getPtr().getUnlocksRings() - 1);
+			// Exclusive upper bound: with 4 unlocked rings this yields 0..3.
+			pHoverIndex = UnityEngine.Random.Range(0, GameManager.getPtr().getUnlocksRings());
 		} else {
 			// In championship the stage is the highest unlocked ring, and the stage buttons are
 			// disabled by StageUnit.
