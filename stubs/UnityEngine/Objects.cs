@@ -261,9 +261,11 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
+        private bool playing;
 
-        public void Play() { isPlaying = true; Console.WriteLine("Music on " + name + " plays."); }
-        public void Stop() { isPlaying = false; Console.WriteLine("Music on " + name + " stops."); }
+        public bool isPlaying { get { return playing; } }
+
+        public void Play() { playing = true; Console.WriteLine("Music on " + name + " plays."); }
+        public void Stop() { playing = false; Console.WriteLine("Music on " + name + " stops."); }
     }
 }

@@ -78,7 +78,6 @@ namespace UnityEngine
         private static readonly List<Routine> routines = new List<Routine>();
         private static Action<int> sceneBuilder;
         private static int levelToLoad = -1;
-        private static bool shown;
 
         public static int loadedLevel { get; private set; }
         /// <summary>The host's part: true once the game has quit.</summary>
@@ -117,8 +116,6 @@ namespace UnityEngine
         /// stick), Update, the coroutines whose wait is over, LateUpdate, and a scene load asked for.</summary>
         public static void RunFrame(Action input = null)
         {
-            // A person touches a scene only once it shows: after its first frame.
-            if (input != null && !shown) { RunFrame(); }
             Time.deltaTime = Time.timeScale / 60f;
             Time.time += Time.deltaTime;
             foreach (Behaviour b in Behaviours())
@@ -134,14 +131,12 @@ namespace UnityEngine
             }
             Call("LateUpdate");
             Input.down.Clear();
-            shown = true;
             if (levelToLoad >= 0) { Load(levelToLoad); }
         }
 
         private static void Load(int index)
         {
             levelToLoad = -1;
-            shown = false;
             foreach (GameObject go in GameObject.all.ToArray())
             {
                 if (go && !go.kept && go.transform.parent == null) { Object.Destroy(go); }
@@ -154,6 +149,8 @@ namespace UnityEngine
             {
                 if (go.transform.parent == null) { go.Wake(); }
             }
+            // A scene runs its first frame before it shows, so nothing is seen or touched before its Start.
+            RunFrame();
         }
 
         private static IEnumerable<Behaviour> Behaviours()
