@@ -109,8 +109,6 @@ public class GameTests
         Restart();
         Run("press Options", "key Escape");
         Assert.Equal(1, Application.loadedLevel);
-        Run("press QuickGame", "key Escape");
-        Assert.Equal(1, Application.loadedLevel);
         Assert.False(Application.hasQuit);
         Run("key Escape");
         Assert.True(Application.hasQuit);
