@@ -7,7 +7,7 @@ using UnityEngine;
 public class KeyComboMngr : MonoBehaviour {
 
 	/// <summary>
-	/// LateUpdate clears the buffer once all 10 slots are used, so a combo can be at most 10
+	/// The buffer is cleared once all 10 slots are used, so a combo can be at most 10
 	/// entries long.
 	/// </summary>
 	public string[] keyPressed = new string[10];
@@ -91,6 +91,8 @@ public class KeyComboMngr : MonoBehaviour {
 	#region Joystick events
 	void On_ButtonDown (string buttonName) {
 		bool buttonIdentified = false;
+		// A buffer that filled up since LateUpdate's reset starts over here, as LateUpdate would.
+		if(currentIndex == keyPressed.Length){ currentIndex = 0; ResetKeyPressedButtons(); }
 
 		if(_proController){
 			switch(buttonName){
@@ -173,6 +175,8 @@ public class KeyComboMngr : MonoBehaviour {
 	void On_JoystickMove(MovingJoystick move){
 
 		bool joystickMoved = false;
+		// A buffer that filled up since LateUpdate's reset starts over here, as LateUpdate would.
+		if(currentIndex == keyPressed.Length){ currentIndex = 0; ResetKeyPressedButtons(); }
 
 		// An input is recorded only when the axis crosses 0.8 from below. Going 0.5 to 0.9 records
 		// Right, and holding 0.9 to 0.95 records nothing more.

@@ -262,6 +262,12 @@ public class GameTests
         for (int i = 0; i < 10; i++) { Run("key A"); }
         Run("key W");
         Assert.Equal(new[] { "Up", "" }, combos.keyPressed.Take(2));
+        for (int i = 1; i < 10; i++) { Run("key A"); }
+        Run("press ButtonHook");
+        Assert.Equal(new[] { "Hook", "" }, combos.keyPressed.Take(2));
+        for (int i = 1; i < 10; i++) { Run("key A"); }
+        Run("joy 0 -1");
+        Assert.Equal(new[] { "Down", "" }, combos.keyPressed.Take(2));
     }
 
     [Fact]
