@@ -80,15 +80,14 @@ public class BotonPopUp : MonoBehaviour {
                 }
                 break;
             case BotonesMenuPause.eRetry:
-                // Build indices 5 and 1 are fixed here and must match the scene order.
-                Application.LoadLevel(5);
+                Application.LoadLevel((int) GameManager.Escenas.Battle);
                 break;
             case BotonesMenuPause.eExit:
                 // QuitGame runs before the LevelManager component is destroyed and the menu scene
                 // loads.
                 _levelManager.QuitGame();
                 Destroy(_levelManager);
-                Application.LoadLevel(1);
+                Application.LoadLevel((int) GameManager.Escenas.MainMenu);
                 break;
             case BotonesMenuPause.Combos:
                 CombosPanel.SetActive(true);
