@@ -223,7 +223,7 @@ public class KeyComboMngr : MonoBehaviour {
 		// On the first frame the control mode is read and no input is handled. _proController is
 		// true when getControlMode returns false.
 		if(!isInitialized){
-            _proController = !GameManager.getPtr().getControlMode() ? true : false;
+            _proController = !GameManager.getPtr().getControlMode();
 
 			isInitialized = true;
 			Debug.Log("ComboMngr Inicializado.");
