@@ -17,15 +17,15 @@ public class StageSelect : MonoBehaviour {
     #region Inicializamos algunas variables que necesitamos para la selección de escenarios
     void Start () {
 
-		int indicesListaMechas = 0;
+		int indicesListaEscenarios = 0;
 		
 		UISprite[] sprites = stages.GetComponentsInChildren<UISprite>();
 		
 		internalList = new GameObject[sprites.Length];
 		
 		foreach(UISprite us in sprites){
-			us.GetComponent<StageUnit>().index = indicesListaMechas;
-			internalList[indicesListaMechas++] = us.gameObject;
+			us.GetComponent<StageUnit>().index = indicesListaEscenarios;
+			internalList[indicesListaEscenarios++] = us.gameObject;
 		}
 		
 		if(GameManager.getPtr().getModeGame()) {
