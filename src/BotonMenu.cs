@@ -35,7 +35,7 @@ public class BotonMenu : MonoBehaviour {
 			case Botones.eNextBattle:
                 // Needs the enemy object's name to hold two digits at positions 10 and 11. Convert
                 // throws otherwise.
-                int aux = Convert.ToInt32(LevelManager.getPTR().getEnemy().name.Substring(10,2));
+                Convert.ToInt32(LevelManager.getPTR().getEnemy().name.Substring(10,2));
 
                 // A true game mode is the quick-game mode, as set in OnPress.
                 if(GameManager.getPtr().getModeGame()){
